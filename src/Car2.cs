@@ -93,8 +93,7 @@ public void FixedUpdate (){
             if(motorInputTouch != 0)
                 vertAxis = motorInputTouch;
 
-    	// Pause is not checked here, so the car keeps driving while paused.
-    	if(vertAxis != 0 && crashed == false && lostObj == false && outOfTime == false && clear == false){
+    	if(vertAxis != 0 && crashed == false && lostObj == false && outOfTime == false && clear == false && pause == false){
     		float localVelocity = transform.InverseTransformDirection(rigidbody.velocity).z;
             if(vertAxis > 0){
                 // This condition is true for every velocity, so forward input always drives and
@@ -296,7 +295,7 @@ public void Crashed(){
 
 public void LostObject(){
 
-	// Unlike Car, lostObj is never set here, so the car can still drive after cargo is lost.
+	lostObj = true;
 	if(gameScript != null){
 		gameScript.CargoLost();
 		
@@ -313,6 +312,9 @@ public void OutOfTime(){
 	outOfTime = true;
 }
 public void Pauses(){
+	// game.Pause calls back here, so a second call returns at once.
+	if(pause == true)
+		return;
 	pause = true;
 	if(gameScript != null){
 		gameScript.Pause();

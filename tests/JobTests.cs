@@ -112,8 +112,8 @@ public class JobTests
 		Engine.Load(2);
 		Input.axes["Vertical"] = 1;
 		Engine.Frame();
-		Assert.Equal(20, Wheel.motorTorque, 3);
-		Assert.Equal(0, Wheel.brakeTorque);
+		Assert.All(Engine.objects.Select(o => o.GetComponent<WheelCollider>()).Where(w => w != null),
+			w => Assert.Equal((20f, 0f), ((float)System.Math.Round(w.motorTorque, 3), w.brakeTorque)));
 		Input.axes["Vertical"] = -1;
 		Engine.Frame();
 		Assert.Equal(-20, Wheel.motorTorque, 3);
@@ -345,7 +345,7 @@ public class JobTests
 		string paused = TimeShown;
 		Engine.Run(2);
 		Assert.True(Shows("help"));
-		Assert.Equal(paused, TimeShown);
+		Assert.Equal((0f, paused), (Time.timeScale, TimeShown));
 		Click("pauseTextureOff");
 		Engine.Run(2);
 		Assert.False(Shows("help"));

@@ -63,8 +63,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform => gameObject.transform;
 		public Rigidbody rigidbody => gameObject.rigidbody;
-		public Collider collider => gameObject.collider;
-		public GUITexture guiTexture => gameObject.guiTexture;
 		public Camera camera => gameObject.camera;
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);

@@ -76,9 +76,9 @@ public static class Program
 			case "wait":
 				Engine.Run(F(w[1]));
 				Console.WriteLine("screen: " + string.Join(", ", GUI.shown));
-				IEnumerable<GameObject> wheels = Engine.objects.Where(x => x.GetComponent<WheelCollider>() != null);
+				List<WheelCollider> wheels = Engine.objects.Select(x => x.GetComponent<WheelCollider>()).Where(c => c != null).ToList();
 				if (wheels.Any())
-					Console.WriteLine("wheels: " + string.Join(", ", wheels.Select(x => x.GetComponent<WheelCollider>())
+					Console.WriteLine("wheels: " + string.Join(", ", wheels
 						.Select(c => $"{c.gameObject.name} motor {c.motorTorque:0.##} brake {c.brakeTorque:0.##} steer {c.steerAngle:0.##}")));
 				break;
 			default:

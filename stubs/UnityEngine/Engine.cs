@@ -32,14 +32,11 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			GUI.shown.Clear();
 			foreach (string callback in new[] { "FixedUpdate", "Update", "OnGUI" })
-			{
-				if (callback == "OnGUI")
-					GUI.shown.Clear();
 				foreach (MonoBehaviour b in Behaviours())
 					if (b.enabled && b.gameObject.active)
 						Call(b, callback);
-			}
 			GUI.click = null;
 			if (pendingLevel >= 0)
 			{

@@ -33,9 +33,8 @@ public void OnGUI () {
     //Substitute matrix - only scale is altered from standard
     GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 		
-	// Button coordinates are in the 640x400 design space, so x=1160 lands past that width once
-	// scaled; on a 1280-wide screen scale.x is 2 and the button is drawn from x=2320.
-	if(GUI.Button(new Rect(1160, 20, 100, 100), cameraTexture,"Camera")){
+	// Placed 120 units in from the right edge of the design space, so it stays on screen.
+	if(GUI.Button(new Rect(originalWidth - 120, 20, 100, 100), cameraTexture,"Camera")){
 		whichCamera++;
 		changeView();
 	}		

@@ -379,6 +379,8 @@ public class game : MonoBehaviour {
 	}
 
 	public virtual void  RestartLevel (){
+		// A restart from the pause screen must not carry the paused time scale into the new scene.
+		Time.timeScale = 1f;
 		Application.LoadLevel(Application.loadedLevel);
 		
 	}
@@ -451,8 +453,8 @@ public class game : MonoBehaviour {
 		{
 			clickSound.Play();
 
-			// Pausing is ignored once the car has crashed, parked or run out of time.
-			if(!crashed && !carParked && !outOfTime)
+			// Pausing is ignored once the car has crashed, parked, lost its cargo or run out of time.
+			if(!crashed && !carParked && !outOfTime && !cargoLost)
 			{
 
 			if(help == true)

@@ -353,11 +353,13 @@ public class JobTests
 
 		Click("audioOn");
 		Assert.Equal((0f, 0), (AudioListener.volume, PlayerPrefs.GetInt("GameSound")));
-		Click("restartTexture");
+		Click("pauseTextureOn");
+		Click("restartTexture"); // while paused
 		Assert.Equal("scene 2 loaded", Debug.messages.Last());
 		Engine.Frame();
 		Assert.Contains(GUI.shown, i => i.content == "audioOff");
 		Assert.Equal(120, Game.timeLeft, 0);
+		Assert.Equal(1, Time.timeScale);
 
 		Car2.Crashed();
 		Engine.Frame();
@@ -389,6 +391,12 @@ public class JobTests
 			Click("cameraTexture");
 			Assert.Equal(new[] { on }, Engine.objects.Where(o => o.camera && o.camera.enabled).Select(o => o.name));
 		}
+
+		CameraChanger changer = Obj("CameraChanger").GetComponent<CameraChanger>();
+		(changer.originalWidth, changer.originalHeight) = (640, 400); // the script's own design space
+		Engine.Frame();
+		Rect r = GUI.shown.Last(i => i.content == "cameraTexture").rect;
+		Assert.InRange(r.x + r.width, 0, Screen.width);
 	}
 
 	[Fact]

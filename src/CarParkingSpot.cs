@@ -18,7 +18,7 @@ public void Update () {
 
      // When no car exists, carParked is left unchanged.
      GameObject carObj = GameObject.FindGameObjectWithTag("car");
-     GameObject[] friends;
+     GameObject[] carSensors;
      
         float carSpeed;
         
@@ -27,9 +27,9 @@ public void Update () {
 	        bounds = boundingBox.collider.bounds;
 	        
 	        // Counts every object tagged carsensor in the scene, not just those on this car.
-	        friends = GameObject.FindGameObjectsWithTag("carsensor");
-	        foreach (GameObject friend in friends) {
-	        if(bounds.Contains(friend.transform.position)) found ++;
+	        carSensors = GameObject.FindGameObjectsWithTag("carsensor");
+	        foreach (GameObject carSensor in carSensors) {
+	        if(bounds.Contains(carSensor.transform.position)) found ++;
 	        }
             if(found >= 4){
                 //Check if car is moving or not

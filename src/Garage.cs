@@ -29,7 +29,7 @@ public void Update () {
      
      if(parkCar == true){
      	GameObject carObj = GameObject.FindGameObjectWithTag("car");
-     	GameObject[] friends;
+     	GameObject[] carSensors;
      
         float carSpeed;
         
@@ -37,9 +37,9 @@ public void Update () {
             GameObject boundingBox = this.gameObject;
 	        bounds = boundingBox.collider.bounds;
 	        
-	        friends = GameObject.FindGameObjectsWithTag("carsensor");
-	        foreach (GameObject friend in friends) {
-	        if(bounds.Contains(friend.transform.position)) found ++;
+	        carSensors = GameObject.FindGameObjectsWithTag("carsensor");
+	        foreach (GameObject carSensor in carSensors) {
+	        if(bounds.Contains(carSensor.transform.position)) found ++;
 	        }
             if(found >= 4){
                 //Check if car is moving or not
@@ -69,7 +69,7 @@ public void Update () {
   	Bounds bounds2;
 
      GameObject trailerObj = GameObject.FindGameObjectWithTag("trailer");
-     GameObject[] friends2;
+     GameObject[] trailerSensors;
      
         float trailerSpeed;
         
@@ -78,9 +78,9 @@ public void Update () {
 	        bounds2 = boundingBox2.collider.bounds;
 	        
 	        // The trailer needs five sensors inside the bay, while the car needs four.
-	        friends2 = GameObject.FindGameObjectsWithTag("sensor");
-	        foreach (GameObject friend2 in friends2) {
-	        if(bounds2.Contains(friend2.transform.position)) found2 ++;
+	        trailerSensors = GameObject.FindGameObjectsWithTag("sensor");
+	        foreach (GameObject trailerSensor in trailerSensors) {
+	        if(bounds2.Contains(trailerSensor.transform.position)) found2 ++;
 	        }
             if(found2 >= 5){
                 //Check if trailer is moving or not

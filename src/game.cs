@@ -370,11 +370,11 @@ public class game : MonoBehaviour {
 		{ //1 star rating already set
 		}
 
-		SaveHelper saveoject = (SaveHelper)GetComponent(typeof(SaveHelper));
+		SaveHelper saveHelper = GetComponent<SaveHelper>();
 		// Build scenes 0 and 1 are the home and level-select screens (see the buttons below), so
 		// scene 2 is saved as level 0. A SaveHelper must sit on this same GameObject, or the
 		// lookup gives null.
-		saveoject.OnLevelComplete(Application.loadedLevel - 2, starRating);
+		saveHelper.OnLevelComplete(Application.loadedLevel - 2, starRating);
 		isSaved = true;
 	}
 
@@ -413,14 +413,14 @@ public class game : MonoBehaviour {
 
 		aspectRatio = (1.0f * Screen.width)/Screen.height;
 
-		float blahValue = 0;
+		float offset = 0;
 		// At aspect 1.25 there is no shift. At 16:9 with offsetValue 500, (1.25 - 1.778) * 500 is
 		// about -264, and subtracting it pushes the right-side buttons 264 virtual units right.
-		// blah1 does the same for centred items using centreOffsetValue.
-		blahValue = (1.25f - aspectRatio) * offsetValue;
+		// centreOffset does the same for centred items using centreOffsetValue.
+		offset = (1.25f - aspectRatio) * offsetValue;
 
-		float blah1 = 0;
-		blah1 = (1.25f - aspectRatio) * centreOffsetValue;
+		float centreOffset = 0;
+		centreOffset = (1.25f - aspectRatio) * centreOffsetValue;
 		//Apply Scale Factor
 
 		scale.y = Screen.height / originalHeight;
@@ -441,12 +441,12 @@ public class game : MonoBehaviour {
 
 		//=============================Timer BG
 		Rect correctedTimerBGRect = timerBGRect;
-		correctedTimerBGRect.x -= blah1;
+		correctedTimerBGRect.x -= centreOffset;
 		GUI.DrawTexture(correctedTimerBGRect, timerBG);
 		
 		//=============================Timer
 		string timeString = FormatTime();
-		GUI.Label(new Rect(-260 - blah1,13,0,0),timeString, "time");
+		GUI.Label(new Rect(-260 - centreOffset,13,0,0),timeString, "time");
 		//=============================end of Timer
 
 		if(GUI.Button( new Rect(20,20,100,100),pauseTexture, "pause"))
@@ -492,7 +492,7 @@ public class game : MonoBehaviour {
 		}
 
 		//=============================Sounds
-		if(GUI.Button( new Rect(1020 - blahValue,20,100,100),audioTexture, "Audio"))
+		if(GUI.Button( new Rect(1020 - offset,20,100,100),audioTexture, "Audio"))
 		{
 			clickSound.Play();
 
@@ -516,13 +516,13 @@ public class game : MonoBehaviour {
 		//===============================Car Parked Status
 		if(!carParked)
 		{
-			GUI.Label(new Rect(1050 - blahValue,300,150,78), string.Empty, "cnpark");
+			GUI.Label(new Rect(1050 - offset,300,150,78), string.Empty, "cnpark");
 		
 				
 		}
 		else
 		{
-			GUI.Label(new Rect(1050 - blahValue,300,150,78), string.Empty, "cpark");
+			GUI.Label(new Rect(1050 - offset,300,150,78), string.Empty, "cpark");
 		}
 
 		if(parkTrailerAsWell)
@@ -531,22 +531,22 @@ public class game : MonoBehaviour {
 			{
 				if(!trailerParked)
 				{
-					GUI.Label(new Rect(1010 - blahValue,440,217,30), string.Empty, "tnpark");
+					GUI.Label(new Rect(1010 - offset,440,217,30), string.Empty, "tnpark");
 				}
 				else
 				{
-					GUI.Label(new Rect(1010 - blahValue,440,217,30), string.Empty, "tpark");
+					GUI.Label(new Rect(1010 - offset,440,217,30), string.Empty, "tpark");
 				}
 			}
 			else
 			{
 				if(!trailerParked)
 				{
-					GUI.Label(new Rect(1010 - blahValue,440,217,30), string.Empty, "tnpark");
+					GUI.Label(new Rect(1010 - offset,440,217,30), string.Empty, "tnpark");
 				}
 				else
 				{
-					GUI.Label(new Rect(1010 - blahValue,440,217,30), string.Empty, "tpark");
+					GUI.Label(new Rect(1010 - offset,440,217,30), string.Empty, "tpark");
 				}
 
 			}
@@ -573,16 +573,16 @@ public class game : MonoBehaviour {
 			//=============================Crashed
 
 			endScreenRectCorrected = endScreenRect;
-			endScreenRectCorrected.x -=blah1;
+			endScreenRectCorrected.x -=centreOffset;
 			
 			GUI.DrawTexture(endScreenRectCorrected,endScreenBG);
 			
 			crashRectCorrected = crashRect;
-			crashRectCorrected.x -=blah1;
+			crashRectCorrected.x -=centreOffset;
 			GUI.Label(crashRectCorrected,string.Empty,"crashed");
 			
 			restartRectCorrected = restartRect;
-			restartRectCorrected.x -=blah1;
+			restartRectCorrected.x -=centreOffset;
 			if(GUI.Button( restartRectCorrected,restartTexture, "Restart"))
 			{
 				clickSound.Play();
@@ -590,7 +590,7 @@ public class game : MonoBehaviour {
 			}
 			
 			homeRectCorrected = homeRect;
-			homeRectCorrected.x -=blah1;
+			homeRectCorrected.x -=centreOffset;
 			if(GUI.Button( homeRectCorrected,homeTexture, "home"))
 			{
 				clickSound.Play();
@@ -600,7 +600,7 @@ public class game : MonoBehaviour {
 
 
 			levelRectCorrected = levelRect;
-			levelRectCorrected.x -=blah1;
+			levelRectCorrected.x -=centreOffset;
 			if(GUI.Button( levelRectCorrected,levelTexture))
 			{
 				clickSound.Play();
@@ -612,7 +612,7 @@ public class game : MonoBehaviour {
 			}
 
 			freeRectCorrected = freeRect;
-			freeRectCorrected.x -=blah1;
+			freeRectCorrected.x -=centreOffset;
 			if(GUI.Button( freeRectCorrected,freegame, "free game"))
 			{
 				clickSound.Play();
@@ -625,23 +625,23 @@ public class game : MonoBehaviour {
 			//=============================Out of Time
 
 			endScreenRectCorrected = endScreenRect;
-			endScreenRectCorrected.x -=blah1;
+			endScreenRectCorrected.x -=centreOffset;
 			
 			GUI.DrawTexture(endScreenRectCorrected,endScreenBG);
 			
 			crashRectCorrected = crashRect;
-			crashRectCorrected.x -=blah1;
+			crashRectCorrected.x -=centreOffset;
 			GUI.Label(crashRectCorrected,string.Empty,"outoftime");
 			
 			restartRectCorrected = restartRect;
-			restartRectCorrected.x -=blah1;
+			restartRectCorrected.x -=centreOffset;
 			if(GUI.Button( restartRectCorrected,restartTexture, "Restart"))
 			{
 				clickSound.Play();				RestartLevel();
 			}
 			
 			homeRectCorrected = homeRect;
-			homeRectCorrected.x -=blah1;
+			homeRectCorrected.x -=centreOffset;
 			if(GUI.Button( homeRectCorrected,homeTexture, "home"))
 			{
 				clickSound.Play();
@@ -650,7 +650,7 @@ public class game : MonoBehaviour {
 			
 			
 			levelRectCorrected = levelRect;
-			levelRectCorrected.x -=blah1;
+			levelRectCorrected.x -=centreOffset;
 			if(GUI.Button( levelRectCorrected,levelTexture))
 			{
 				clickSound.Play();
@@ -662,7 +662,7 @@ public class game : MonoBehaviour {
 			}
 
 			freeRectCorrected = freeRect;
-			freeRectCorrected.x -=blah1;
+			freeRectCorrected.x -=centreOffset;
 			if(GUI.Button( freeRectCorrected,freegame, "free game"))
 			{
 				clickSound.Play();
@@ -677,23 +677,23 @@ public class game : MonoBehaviour {
 
 
 			endScreenRectCorrected = endScreenRect;
-			endScreenRectCorrected.x -=blah1;
+			endScreenRectCorrected.x -=centreOffset;
 			
 			GUI.DrawTexture(endScreenRectCorrected,endScreenBG);
 			
 			crashRectCorrected = crashRect;
-			crashRectCorrected.x -=blah1;
+			crashRectCorrected.x -=centreOffset;
 			GUI.Label(crashRectCorrected,string.Empty,"cargolost");
 			
 			restartRectCorrected = restartRect;
-			restartRectCorrected.x -=blah1;
+			restartRectCorrected.x -=centreOffset;
 			if(GUI.Button( restartRectCorrected,restartTexture, "Restart"))
 			{
 				clickSound.Play();				RestartLevel();
 			}
 			
 			homeRectCorrected = homeRect;
-			homeRectCorrected.x -=blah1;
+			homeRectCorrected.x -=centreOffset;
 			if(GUI.Button( homeRectCorrected,homeTexture, "home"))
 			{
 				clickSound.Play();
@@ -702,7 +702,7 @@ public class game : MonoBehaviour {
 			
 			
 			levelRectCorrected = levelRect;
-			levelRectCorrected.x -=blah1;
+			levelRectCorrected.x -=centreOffset;
 			if(GUI.Button( levelRectCorrected,levelTexture))
 			{
 				clickSound.Play();
@@ -714,7 +714,7 @@ public class game : MonoBehaviour {
 			}
 
 			freeRectCorrected = freeRect;
-			freeRectCorrected.x -=blah1;
+			freeRectCorrected.x -=centreOffset;
 			if(GUI.Button( freeRectCorrected,freegame, "free game"))
 			{
 				clickSound.Play();
@@ -729,43 +729,43 @@ public class game : MonoBehaviour {
 			//=============================Level Complete
 
 			endScreenRectCorrected = endScreenRect;
-			endScreenRectCorrected.x -=blah1;
+			endScreenRectCorrected.x -=centreOffset;
 			// Taller background on the clear screen so it also covers the stars and next-level
 			// button.
 			endScreenRectCorrected.height = 640;
 			GUI.DrawTexture(endScreenRectCorrected,endScreenBG);
 			
 			crashRectCorrected = crashRect;
-			crashRectCorrected.x -=blah1;
+			crashRectCorrected.x -=centreOffset;
 			GUI.Label(crashRectCorrected,string.Empty,"clear");
 			
 			starBGRectCorrected = starBGRect;
-			starBGRectCorrected.x -=blah1;
+			starBGRectCorrected.x -=centreOffset;
 			GUI.Label(starBGRectCorrected,string.Empty,"starBG");
 			
-			string blahstr = string.Empty;
+			string starStyle = string.Empty;
 			
 			// Any rating other than 1 or 2 shows three stars.
 			if(starRating == 1)
-				blahstr = "1star";
+				starStyle = "1star";
 			else if (starRating == 2)
-				blahstr = "2star";
+				starStyle = "2star";
 			else
-				blahstr = "3star";
+				starStyle = "3star";
 			
 			starRectCorrected = starRect;
-			starRectCorrected.x -=blah1;
-			GUI.Label(starRectCorrected,string.Empty,blahstr);
+			starRectCorrected.x -=centreOffset;
+			GUI.Label(starRectCorrected,string.Empty,starStyle);
 			
 			restartRectCorrected = restartRect;
-			restartRectCorrected.x -=blah1;
+			restartRectCorrected.x -=centreOffset;
 			if(GUI.Button( restartRectCorrected,restartTexture, "Restart"))
 			{
 				clickSound.Play();				RestartLevel();
 			}
 			
 			homeRectCorrected = homeRect;
-			homeRectCorrected.x -=blah1;
+			homeRectCorrected.x -=centreOffset;
 			if(GUI.Button( homeRectCorrected,homeTexture, "home"))
 			{
 				clickSound.Play();
@@ -774,7 +774,7 @@ public class game : MonoBehaviour {
 			
 			
 			levelRectCorrected = levelRect;
-			levelRectCorrected.x -=blah1;
+			levelRectCorrected.x -=centreOffset;
 			if(GUI.Button( levelRectCorrected,levelTexture))
 			{
 				clickSound.Play();
@@ -786,7 +786,7 @@ public class game : MonoBehaviour {
 			}
 
 			nextLevelRectCorrected = nextLevelRect;
-			nextLevelRectCorrected.x -=blah1;
+			nextLevelRectCorrected.x -=centreOffset;
 			if(GUI.Button( nextLevelRectCorrected,nextLevelTexture, "free game"))
 			{
 				clickSound.Play();
@@ -794,7 +794,7 @@ public class game : MonoBehaviour {
 			}
 
 			freeRectCorrected = freeClearRect;
-			freeRectCorrected.x -=blah1;
+			freeRectCorrected.x -=centreOffset;
 			if(GUI.Button( freeRectCorrected,freegame, "free game"))
 			{
 				clickSound.Play();
@@ -809,7 +809,7 @@ public class game : MonoBehaviour {
 		if(help == true)
 		{
 			//=============================help
-			GUI.Label(new Rect(384 - blah1,200,512,512),helpTexture,"help");
+			GUI.Label(new Rect(384 - centreOffset,200,512,512),helpTexture,"help");
 			//=============================End of Help	
 		}
 

@@ -39,7 +39,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 		public IEnumerable<MonoBehaviour> behaviours => components.OfType<MonoBehaviour>();
 
 		public void SendMessage(string methodName, object value = null)
@@ -65,7 +64,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody => gameObject.rigidbody;
 		public Camera camera => gameObject.camera;
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 	}
 
 	// Children keep their place relative to the parent, so they travel with it.

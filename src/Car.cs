@@ -198,10 +198,9 @@ public void Update(){
 
 public void OnCollisionEnter(Collision col){
 
-	string colors;
-		 colors = col.gameObject.tag;
+	string otherTag = col.gameObject.tag;
 	 // Only these tags count as crashes; hitting any other object is ignored.
-	 if(colors == "cone"||colors == "baricade"||colors == "crate"||colors == "fence"||colors == "pole"||colors == "wall"||colors == "block"){
+	 if(otherTag == "cone"||otherTag == "baricade"||otherTag == "crate"||otherTag == "fence"||otherTag == "pole"||otherTag == "wall"||otherTag == "block"){
 		 Crashed();
 	}
 }

@@ -249,8 +249,7 @@ public void Update (){
 
 public void AutoConnectIfInRange(){
     
-    float dist;    
-    dist = Vector3.Distance(guideObj.transform.position, hookObj.transform.position);
+    float dist = Vector3.Distance(guideObj.transform.position, hookObj.transform.position);
     if(dist < autoconnectDistance){
         // A kinematic guide means a connection is already in progress or done, so it is not
         // started again.
@@ -262,9 +261,8 @@ public void AutoConnectIfInRange(){
 }
 public void OnCollisionEnter(Collision col){
 
-	string colors;
-		 colors = col.gameObject.tag;
-	 if(colors == "cone"||colors == "baricade"||colors == "crate"||colors == "fence"||colors == "pole"||colors == "wall"||colors == "block"){
+	string otherTag = col.gameObject.tag;
+	 if(otherTag == "cone"||otherTag == "baricade"||otherTag == "crate"||otherTag == "fence"||otherTag == "pole"||otherTag == "wall"||otherTag == "block"){
 		 Crashed();
 	}
 }

@@ -23,8 +23,7 @@ public void Update () {
         float carSpeed;
         
         if(carObj){   
-            GameObject boundingBox = this.gameObject;
-	        bounds = boundingBox.collider.bounds;
+	        bounds = gameObject.collider.bounds;
 	        
 	        // Counts every object tagged carsensor in the scene, not just those on this car.
 	        carSensors = GameObject.FindGameObjectsWithTag("carsensor");

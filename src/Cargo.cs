@@ -15,8 +15,7 @@ public void Awake () {
 }
 
 public void OnCollisionEnter(Collision col){
-    string tag;
-    tag = col.gameObject.tag;
+    string tag = col.gameObject.tag;
     
     if(tag != "trailer" && tag != "crate"){
 	    if(carScript != null){

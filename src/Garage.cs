@@ -34,8 +34,7 @@ public void Update () {
         float carSpeed;
         
         if(carObj){   
-            GameObject boundingBox = this.gameObject;
-	        bounds = boundingBox.collider.bounds;
+	        bounds = gameObject.collider.bounds;
 	        
 	        carSensors = GameObject.FindGameObjectsWithTag("carsensor");
 	        foreach (GameObject carSensor in carSensors) {
@@ -74,8 +73,7 @@ public void Update () {
         float trailerSpeed;
         
         if(trailerObj){   
-            GameObject boundingBox2 = this.gameObject;
-	        bounds2 = boundingBox2.collider.bounds;
+	        bounds2 = gameObject.collider.bounds;
 	        
 	        // The trailer needs five sensors inside the bay, while the car needs four.
 	        trailerSensors = GameObject.FindGameObjectsWithTag("sensor");

@@ -237,7 +237,6 @@ public class game : MonoBehaviour {
 
 	public virtual void Update () {
 
-		bool temp = true;
 		// min and sec come from timeLeft before this frame's decrement, and FormatTime reads them.
 		// For example, 125.7 gives min 2 and sec 5, shown as "02:05".
 		min = (int) (timeLeft / 60);
@@ -257,7 +256,7 @@ public class game : MonoBehaviour {
 		{
 			// Time.deltaTime is 0 while the pause button holds Time.timeScale at 0, and runTimer
 			// is also cleared then.
-			timeLeft -= 1 * Time.deltaTime;
+			timeLeft -= Time.deltaTime;
 		}
 		}
 
@@ -277,30 +276,25 @@ public class game : MonoBehaviour {
 			{
 			if(parkTrailerAsWell)
 			{
-					if(carParked == temp && trailerParked == temp)
+					if(carParked && trailerParked)
 						NextLevel();
 			}
 			else
 			{
-					if(carParked == temp)
+					if(carParked)
 						NextLevel();
 			}
 			}
 		}
 		else
 		{
-			if(carParked == temp)
+			if(carParked)
 				NextLevel();
 		}
 	}
 
 	public virtual void Pause(){
 
-		if(help == true)
-			help = true;
-		else if (help == false)
-			help = false;
-		
 		carScript.Pauses();
 
 	}
@@ -387,13 +381,8 @@ public class game : MonoBehaviour {
 
 	public virtual void LoadNewLevel () {
 
-		int number;
-		number = new int();
-		int level;
-		level = new int();
-		
-		number = Application.levelCount;
-		level = Application.loadedLevel;
+		int number = Application.levelCount;
+		int level = Application.loadedLevel;
 	
 		// number becomes the last build index. From the last scene play wraps to the level select:
 		// with 10 scenes, index 9 loads scene 1.
@@ -413,14 +402,12 @@ public class game : MonoBehaviour {
 
 		aspectRatio = (1.0f * Screen.width)/Screen.height;
 
-		float offset = 0;
 		// At aspect 1.25 there is no shift. At 16:9 with offsetValue 500, (1.25 - 1.778) * 500 is
 		// about -264, and subtracting it pushes the right-side buttons 264 virtual units right.
 		// centreOffset does the same for centred items using centreOffsetValue.
-		offset = (1.25f - aspectRatio) * offsetValue;
+		float offset = (1.25f - aspectRatio) * offsetValue;
 
-		float centreOffset = 0;
-		centreOffset = (1.25f - aspectRatio) * centreOffsetValue;
+		float centreOffset = (1.25f - aspectRatio) * centreOffsetValue;
 		//Apply Scale Factor
 
 		scale.y = Screen.height / originalHeight;

@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/JOBS.md, on the example's levels, then the rules the jobs rest on.
+// One test for each job the game offers, on the example's levels, then the rules the jobs rest on.
 public class JobTests
 {
 	public JobTests()
